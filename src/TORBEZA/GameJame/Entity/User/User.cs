@@ -92,7 +92,7 @@ namespace TORBEZA.GameJame.Entity.User
 			// Turning off the click collider stops clicks from moving the player during the intro.
 			col.enabled = false;
 			GameObject gameObject = GameObject.Find("HUD");
-			HUD hud = gameObject.GetComponent<HUD>();
+			HUD.HUD hud = gameObject.GetComponent<HUD.HUD>();
 			hud.HideInGameComponents();
 			positioner.CurrentTarget = key;
 			yield return new WaitForSeconds(3f);

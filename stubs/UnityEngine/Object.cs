@@ -51,7 +51,7 @@ namespace UnityEngine
         {
             obj.destroyed = true;
             GameObject gameObject = obj as GameObject;
-            if (gameObject != null)
+            if ((object)gameObject != null)
             {
                 gameObject.components.ForEach(component => component.destroyed = true);
                 gameObject.transform.children.ForEach(child => Destroy(child.gameObject));

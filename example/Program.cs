@@ -109,20 +109,20 @@ public static class Mouse
         Release();
     }
 
-    private static void Press(float x, float y)
+    public static void Press(float x, float y)
     {
         PointAt(x, y);
         Input.mouseHeld = true;
         Engine.Step();
     }
 
-    private static void Release()
+    public static void Release()
     {
         Input.mouseHeld = false;
         Engine.Step();
     }
 
-    private static void PointAt(float x, float y)
+    public static void PointAt(float x, float y)
     {
         Input.mousePosition = Camera.main.WorldToScreenPoint(new Vector3(x, y, 0));
     }

@@ -193,7 +193,6 @@ namespace UnityEngine
         public static float Acos(float f) { return (float)System.Math.Acos(f); }
         public static float Atan2(float y, float x) { return (float)System.Math.Atan2(y, x); }
         public static int FloorToInt(float f) { return (int)System.Math.Floor(f); }
-        public static float Min(float a, float b) { return System.Math.Min(a, b); }
         public static float Max(float a, float b) { return System.Math.Max(a, b); }
         public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
         public static float Clamp01(float value) { return Clamp(value, 0, 1); }

@@ -131,7 +131,6 @@ namespace UnityEngine
         public Vector2 point;
         public Vector2 normal;
         public Vector2 centroid;
-        public float distance;
     }
 
     public class Collision2D
@@ -169,7 +168,6 @@ namespace UnityEngine
                 {
                     distance = travelled;
                     hit.collider = collider;
-                    hit.distance = travelled;
                     hit.normal = normal;
                     hit.centroid = origin + direction * travelled;
                     hit.point = hit.centroid - normal * radius;

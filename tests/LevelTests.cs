@@ -128,7 +128,8 @@ public class LevelTests
         Assert.True(User.showIntro);
 
         ninja = GameObject.Find("Ninja").transform;
-        Scene.Find<ExitController>("Exit").PlayerDied();
+        // Being seen stops the player, whose observer is the exit.
+        Scene.Find<PlayerCharacter>("Ninja").StopPlayer();
         Engine.Step();
         Assert.False(ninja.gameObject);
         Assert.Equal("Level2", Application.loadedLevelName);

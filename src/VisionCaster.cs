@@ -53,6 +53,7 @@ public class VisionCaster : MonoBehaviour {
 			RaycastHit2D hit = Physics2D.Raycast(origin, direction, radius, layerMask);
 			Vector2 end = hit.collider != null ? hit.point : origin + direction * radius;
 			vertices[i + 1] = meshFilter.transform.InverseTransformPoint(end);
+			// Each triangle starts at the eye, vertex 0, which the new array already holds.
 			if (i < rayCount) {
 				triangles[i * 3 + 1] = i + 1;
 				triangles[i * 3 + 2] = i + 2;

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using TORBEZA.GameJame.Entity.Character.Badguy;
 using TORBEZA.GameJame.Entity.Character.LightFixture;

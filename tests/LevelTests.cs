@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using TORBEZA.BBTC.CameraControl;
-using TORBEZA.GameJame.Entity.Character.Badguy;
 using TORBEZA.GameJame.Entity.Character.Player;
 using TORBEZA.GameJame.Entity.Character.Switch;
 using TORBEZA.GameJame.Entity.Powerup.Key;

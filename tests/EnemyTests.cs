@@ -2,6 +2,7 @@ using System.Linq;
 using TORBEZA.GameJame.Entity.Character.Badguy;
 using TORBEZA.GameJame.Entity.Character.LightFixture;
 using TORBEZA.GameJame.Entity.Character.Player;
+using TORBEZA.GameJame.Entity.Character.Switch;
 using UnityEngine;
 using Xunit;
 
@@ -130,24 +131,14 @@ public class EnemyTests
         float turn = Mathf.Repeat(securityCamera.transform.eulerAngles.z + 180, 360) - 180;
         Assert.True(turn != 0 && Mathf.Abs(turn) <= 10);
 
-        securityCamera.ToggleOff();
-        Assert.Null(GameObject.Find("CameraView"));
-        Assert.False(vision.enabled);
-        securityCamera.ToggleOn();
-        Assert.NotNull(GameObject.Find("CameraView"));
-        Assert.True(vision.enabled);
+        AssertToggles(securityCamera, "CameraView", vision);
 
         securityCamera.affectedEntities.Insert(0, null);
         securityCamera.affectedEntities.Add(GameObject.Find("HUD"));
         GameObject.Find("Gate").SetActive(false);
         Scene.ThrowAt(39.5f, 6);
         Engine.Run(3);
-        Assert.Equal("camera-broken", securityCamera.GetComponent<SpriteRenderer>().sprite.name);
-        Assert.Null(GameObject.Find("CameraView"));
-        Assert.False(vision.enabled);
-        Assert.False(securityCamera.GetComponent<Collider2D>().enabled);
-        Assert.True(Exists("Caltrops(Clone)"));
-        Assert.Equal("React", Scene.Find<PlayMakerFSM>("Guard").lastEvent);
+        AssertBroken(securityCamera, "camera-broken", "CameraView", vision);
         turn = securityCamera.transform.eulerAngles.z;
         Engine.Run(0.5f);
         Assert.Equal(turn, securityCamera.transform.eulerAngles.z);
@@ -159,19 +150,32 @@ public class EnemyTests
         Scene.Load();
         LightFixtureCharacter light = Scene.Find<LightFixtureCharacter>("Light");
         MeshRenderer vision = light.GetComponentInChildren<MeshRenderer>();
-        light.ToggleOff();
-        Assert.Null(GameObject.Find("LightView"));
-        Assert.False(vision.enabled);
-        light.ToggleOn();
-        Assert.NotNull(GameObject.Find("LightView"));
-        Assert.True(vision.enabled);
+        AssertToggles(light, "LightView", vision);
 
         Scene.ThrowAt(10, 11.5f);
         Engine.Run(1.5f);
-        Assert.Equal("light-broken", light.GetComponent<SpriteRenderer>().sprite.name);
-        Assert.Null(GameObject.Find("LightView"));
+        AssertBroken(light, "light-broken", "LightView", vision);
+    }
+
+    /// <summary>Switched off, the field of view and the vision go; switched on, both come back.</summary>
+    private static void AssertToggles(IRespondToSwitch target, string view, MeshRenderer vision)
+    {
+        target.ToggleOff();
+        Assert.Null(GameObject.Find(view));
         Assert.False(vision.enabled);
-        Assert.False(light.GetComponent<Collider2D>().enabled);
+        target.ToggleOn();
+        Assert.NotNull(GameObject.Find(view));
+        Assert.True(vision.enabled);
+    }
+
+    /// <summary>Broken: its broken sprite, no field of view, vision or collider, the break effect
+    /// left behind, and the guard told.</summary>
+    private static void AssertBroken(MonoBehaviour target, string sprite, string view, MeshRenderer vision)
+    {
+        Assert.Equal(sprite, target.GetComponent<SpriteRenderer>().sprite.name);
+        Assert.Null(GameObject.Find(view));
+        Assert.False(vision.enabled);
+        Assert.False(target.GetComponent<Collider2D>().enabled);
         Assert.True(Exists("Caltrops(Clone)"));
         Assert.Equal("React", Scene.Find<PlayMakerFSM>("Guard").lastEvent);
     }

@@ -36,7 +36,7 @@ public class MusicSingleton : MonoBehaviour
                 // A new scene's copy with a different clip swaps that clip into the surviving
                 // source, so entering a scene changes the track without restarting it when the
                 // clip name matches.
-                if (instance.audioSource.clip.name != audioSource.clip.name)
+                if (instance.audioSource.clip == null || instance.audioSource.clip.name != audioSource.clip.name)
                 {
                     instance.audioSource.Stop();
                     Resources.UnloadAsset(instance.audioSource.clip);

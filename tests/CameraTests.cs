@@ -91,6 +91,7 @@ public class CameraTests
         CameraTarget target = ninja.GetComponent<CameraTarget>();
         Assert.Equal(new Vector2(20, 4.5f), target.Bounds.center);
         Assert.Equal(new Vector2(20, 6), (Vector2)camera.position);
+        Assert.Equal(camera.GetComponent<CameraZoomer>().CameraZoomDistance, camera.position.z);
 
         ninja.position = new Vector3(36, 6, 0);
         Engine.Run(0.5f);

@@ -30,4 +30,17 @@ public class MusicTests
         Assert.Equal("Theme1", source.clip.name);
         Assert.True(source.isPlaying);
     }
+
+    [Fact]
+    public void SingletonMadeWithNoClipTakesTheFirstLevelsTrack()
+    {
+        Engine.Reset();
+        Level.Register();
+        MusicSingleton.Create();
+        Application.LoadLevel(Level.First);
+        Engine.Step();
+        Engine.Step();
+        Assert.Equal("Theme1", MusicSingleton.Instance.GetComponent<AudioSource>().clip.name);
+        Assert.Single(Engine.Objects, gameObject => gameObject.name == "Music Controller");
+    }
 }

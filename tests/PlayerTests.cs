@@ -30,6 +30,18 @@ public class PlayerTests
     }
 
     [Fact]
+    public void JumpWithNoWallAheadLeavesTheNinjaFreeToJumpAgain()
+    {
+        Scene.Load();
+        GameObject.Find("Ceiling").SetActive(false);
+        Transform ninja = GameObject.Find("Ninja").transform;
+        Mouse.Click(2, 10);
+        Mouse.Click(0, 5);
+        Engine.Run(0.5f);
+        Assert.Equal(0, ninja.position.x, 2);
+    }
+
+    [Fact]
     public void SurfaceNotTaggedWallReflectsTheJumpOnToAWall()
     {
         Scene.Load();

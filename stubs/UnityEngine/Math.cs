@@ -207,6 +207,9 @@ namespace UnityEngine
 
         /// <summary>From 0 up to, but not including, 1.</summary>
         public static float value { get { return (float)generator.NextDouble(); } }
+
+        /// <summary>From min up to, but not including, max.</summary>
+        public static int Range(int min, int max) { return generator.Next(min, max); }
     }
 
     public struct Keyframe

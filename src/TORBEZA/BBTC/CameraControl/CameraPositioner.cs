@@ -77,7 +77,7 @@ namespace TORBEZA.BBTC.CameraControl
 			controller.Move(movement);
 		}
 
-		public Vector2 BoundCamera(Vector2 position)
+		public Vector3 BoundCamera(Vector3 position)
 		{
 			position.x = Mathf.Clamp(position.x, bounds.xMin, bounds.xMax);
 			position.y = Mathf.Clamp(position.y, bounds.yMin, bounds.yMax);

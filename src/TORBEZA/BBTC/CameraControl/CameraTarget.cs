@@ -15,6 +15,7 @@ namespace TORBEZA.BBTC.CameraControl
 		
 		public void Start() {
 			Bounds = new Rect(transform.position.x - movementBounds.x / 2, transform.position.y - movementBounds.y / 2, movementBounds.x, movementBounds.y);
+			previousPosition = transform.position;
 		}
 
 		public void Update() {

@@ -105,7 +105,6 @@ namespace TORBEZA.GameJame.Entity.Character.Player
 
                 if (deltaModRotation >= this.JumpAngleThreshold && deltaModRotation <= (180 - this.JumpAngleThreshold))
                 {
-                    this.isMoving = true;
                     // Picks puffs by angle. Past 90 + MiddlePuffThreshold/2 one puff is spawned,
                     // within ±MiddlePuffThreshold/2 of 90 two puffs spawn (one mirrored), and
                     // otherwise one mirrored puff spawns. With 40, the split points are 110 and
@@ -130,10 +129,11 @@ namespace TORBEZA.GameJame.Entity.Character.Player
                     Vector2 direction = (destination - position).normalized;
 
                     RaycastHit2D hit = Physics2D.Raycast(position, direction, 500, 1 << LayerMask.NameToLayer("Default"));
-                    // A zero hit point is taken to mean no wall was found within 500 units; the
-                    // tween and the facing change are then skipped.
-                    if (hit.point != Vector2.zero)
+                    // With no wall within 500 units the tween and the facing change are skipped,
+                    // and the ninja stays free to jump again.
+                    if (hit.collider != null)
                     {
+                        this.isMoving = true;
                         iTween.Stop(this.gameObject);
                         // Stops just short of the hit point so the ninja does not end up inside
                         // the wall collider.

@@ -69,14 +69,15 @@ namespace TORBEZA.GameJame.Entity.Character.Player
                 }
 
                 // The cast goes along -direction because the shuriken flies opposite to the drag,
-                // and its radius matches the shuriken's size. With no hit the centroid is zero, so
-                // the first line stretches toward the origin.
+                // and its radius matches the shuriken's size. With no hit the first line runs the
+                // cast's full 500 units.
                 RaycastHit2D info = Physics2D.CircleCast(this.transform.position, shurikenRadius, -direction, 500, this.raycastLayerMask);
-                Vector2 aimingLineEnd1 = info.centroid;
+                Vector2 aimingLineEnd1 = info.collider != null ? info.centroid : (Vector2)this.transform.position - direction.normalized * 500;
                 float lineAngle = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg;
                 float lineDistance = Vector2.Distance(this.transform.position, aimingLineEnd1);
 
                 this.SetupAimingLine(this.aimingLine1, this.transform.position, aimingLineEnd1, lineAngle, lineDistance);
+                this.aimingLine2.gameObject.SetActive(false);
 
                 // Early escape
                 if (info.collider == null)
@@ -84,7 +85,6 @@ namespace TORBEZA.GameJame.Entity.Character.Player
                     return;
                 }
 
-                this.aimingLine2.gameObject.SetActive(false);
                 if (info.collider.CompareTag("Wall"))
                 {
                     // Calculate the Reflection
@@ -94,7 +94,7 @@ namespace TORBEZA.GameJame.Entity.Character.Player
                     // does not hit the same wall again at distance zero.
                     RaycastHit2D info2 = Physics2D.CircleCast(info.centroid + (reflectedDirection.normalized * 0.01f),
                                                                shurikenRadius, reflectedDirection, 500, this.raycastLayerMask);
-                    if (info2.point != Vector2.zero)
+                    if (info2.collider != null)
                     {
                         this.aimingLine2.gameObject.SetActive(true);
                         Vector2 aimingLineMid2 = info2.centroid;
@@ -117,7 +117,7 @@ namespace TORBEZA.GameJame.Entity.Character.Player
             aimingLine.transform.localScale = newScale;
             // The old offset is turned into a per-unit phase, then the texture is tiled once per
             // world unit of line length so the dashes keep their size.
-            var origOffset = aimingLine.renderer.material.mainTextureOffset.x / this.aimingLine1.renderer.material.mainTextureScale.x;
+            var origOffset = aimingLine.renderer.material.mainTextureOffset.x / aimingLine.renderer.material.mainTextureScale.x;
             aimingLine.renderer.material.mainTextureScale = new Vector2(distance, 1);
             aimingLine.renderer.material.mainTextureOffset = new Vector2(distance * origOffset, 0);
         }

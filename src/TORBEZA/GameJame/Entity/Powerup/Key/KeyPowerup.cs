@@ -55,8 +55,8 @@ namespace TORBEZA.GameJame.Entity.Powerup.Key
 
             if (sprites != null && sprites.Length > 0)
             {
-                // Random.value is below 1, so the index stays from 0 to Length - 1.
-                var sprite = sprites[Mathf.FloorToInt(UnityEngine.Random.value * sprites.Length)];
+                // The integer Range leaves out its maximum, so the index stays from 0 to Length - 1.
+                var sprite = sprites[UnityEngine.Random.Range(0, sprites.Length)];
                 this.GetComponent<SpriteRenderer>().sprite = sprite;
             }
 

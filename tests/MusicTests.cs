@@ -34,12 +34,7 @@ public class MusicTests
     [Fact]
     public void SingletonMadeWithNoClipTakesTheFirstLevelsTrack()
     {
-        Engine.Reset();
-        Level.Register();
-        MusicSingleton.Create();
-        Application.LoadLevel(Level.First);
-        Engine.Step();
-        Engine.Step();
+        Scene.Load(music: null);
         Assert.Equal("Theme1", MusicSingleton.Instance.GetComponent<AudioSource>().clip.name);
         Assert.Single(Engine.Objects, gameObject => gameObject.name == "Music Controller");
     }

@@ -7,13 +7,17 @@ using Xunit;
 /// <summary>Loads the start's level afresh, as the start does, and drives it as a player would.</summary>
 public static class Scene
 {
-    public static void Load(string level = Level.First, bool intro = false)
+    /// <summary>With no music named, the music singleton starts with no clip.</summary>
+    public static void Load(string level = Level.First, bool intro = false, string music = "Theme1")
     {
         Engine.Reset();
         User.showIntro = intro;
         Level.Register();
         MusicSingleton.Create();
-        MusicSingleton.Instance.PlayMusic("Theme1");
+        if (music != null)
+        {
+            MusicSingleton.Instance.PlayMusic(music);
+        }
         Application.LoadLevel(level);
         Engine.Step();
         Engine.Step();

@@ -54,11 +54,11 @@ namespace TORBEZA.GameJame.Entity.Character.Player
             this.animator = this.GetComponent<Animator>();
             this.swooshAudioSource = this.GetComponent<AudioSource>();
 
-            GameObject obj = (GameObject)Object.Instantiate(this.StartSmokePrefab);
+            GameObject startSmoke = (GameObject)Object.Instantiate(this.StartSmokePrefab);
             Vector3 startLocation = this.StartSmokeOffset;
             startLocation += this.transform.position;
             startLocation.z -= 0.1f;
-            obj.transform.position = startLocation;
+            startSmoke.transform.position = startLocation;
         }
 
         private void SetAnimationToPlay(string animationName)
@@ -111,18 +111,18 @@ namespace TORBEZA.GameJame.Entity.Character.Player
                     // 70.
                     if (deltaModRotation >= 90 + this.MiddlePuffThreshold / 2)
                     {
-                        GameObject objA = (GameObject)Object.Instantiate(this.JumpPuffPrefab, this.transform.position, this.transform.rotation);
+                        Object.Instantiate(this.JumpPuffPrefab, this.transform.position, this.transform.rotation);
                     }
                     else if (deltaModRotation >= 90 - this.MiddlePuffThreshold / 2)
                     {
-                        GameObject objB = (GameObject)Object.Instantiate(this.JumpPuffPrefab, this.transform.position, this.transform.rotation);
-                        GameObject objC = (GameObject)Object.Instantiate(this.JumpPuffPrefab, this.transform.position, this.transform.rotation);
-                        objB.transform.localScale = new Vector3(-1, 1, 1);
+                        GameObject mirroredPuff = (GameObject)Object.Instantiate(this.JumpPuffPrefab, this.transform.position, this.transform.rotation);
+                        Object.Instantiate(this.JumpPuffPrefab, this.transform.position, this.transform.rotation);
+                        mirroredPuff.transform.localScale = new Vector3(-1, 1, 1);
                     }
                     else
                     {
-                        GameObject objD = (GameObject)Object.Instantiate(this.JumpPuffPrefab, this.transform.position, this.transform.rotation);
-                        objD.transform.localScale = new Vector3(-1, 1, 1);
+                        GameObject mirroredPuff = (GameObject)Object.Instantiate(this.JumpPuffPrefab, this.transform.position, this.transform.rotation);
+                        mirroredPuff.transform.localScale = new Vector3(-1, 1, 1);
                     }
 
                     Vector2 position = new Vector2(this.transform.position.x, this.transform.position.y);
@@ -137,9 +137,9 @@ namespace TORBEZA.GameJame.Entity.Character.Player
                         iTween.Stop(this.gameObject);
                         // Stops just short of the hit point so the ninja does not end up inside
                         // the wall collider.
-                        Vector3 newThing = hit.point - (direction * 0.01f);
-                        newThing.z = this.transform.position.z;
-                        iTween.MoveTo(this.gameObject, iTween.Hash("position", newThing,
+                        Vector3 jumpEnd = hit.point - (direction * 0.01f);
+                        jumpEnd.z = this.transform.position.z;
+                        iTween.MoveTo(this.gameObject, iTween.Hash("position", jumpEnd,
                                                                    "speed", this.speed,
                                                                    "easetype", iTween.EaseType.linear,
                                                                    "oncomplete", "OnMoveComplete",
@@ -174,7 +174,7 @@ namespace TORBEZA.GameJame.Entity.Character.Player
             this.isMoving = false;
             // Makes the ninja face away from the surface, using its normal plus 270 degrees. A
             // normal pointing up (90 degrees) gives 360, so the ninja stands upright.
-            this.transform.rotation = Quaternion.Euler(0, 0, angle * (180 / Mathf.PI) + 180 + 90);
+            this.transform.rotation = Quaternion.Euler(0, 0, angle * Mathf.Rad2Deg + 180 + 90);
 
             if (hit.collider.CompareTag("Wall"))
             {

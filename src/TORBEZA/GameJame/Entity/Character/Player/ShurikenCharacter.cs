@@ -89,7 +89,7 @@ namespace TORBEZA.GameJame.Entity.Character.Player
             // that is already held spawns no effect.
             if (this.gameObject.activeSelf)
             {
-                GameObject shurikenBreakPiece = (GameObject)Instantiate(this.ShurikenBreakPrefab, this.transform.position, this.transform.rotation);
+                Instantiate(this.ShurikenBreakPrefab, this.transform.position, this.transform.rotation);
             }
 
             if (this.owner is IOwnShuriken)

@@ -89,7 +89,7 @@ namespace TORBEZA.GameJame.Entity.Character.Player
                 {
                     // Calculate the Reflection
                     var normal = new Vector3(info.normal.x, info.normal.y);
-                    Vector2 reflectedDirection = (Vector2)Vector3.Reflect(-direction, normal);
+                    Vector2 reflectedDirection = Vector3.Reflect(-direction, normal);
                     // The start point is nudged 0.01 along the reflected ray so the second cast
                     // does not hit the same wall again at distance zero.
                     RaycastHit2D info2 = Physics2D.CircleCast(info.centroid + (reflectedDirection.normalized * 0.01f),
@@ -97,19 +97,19 @@ namespace TORBEZA.GameJame.Entity.Character.Player
                     if (info2.collider != null)
                     {
                         this.aimingLine2.gameObject.SetActive(true);
-                        Vector2 aimingLineMid2 = info2.centroid;
-                        float lineAngle2 = Mathf.Atan2(aimingLineEnd1.y - aimingLineMid2.y, aimingLineEnd1.x - aimingLineMid2.x) * Mathf.Rad2Deg;
-                        float lineDistance2 = Vector2.Distance(aimingLineEnd1, aimingLineMid2);
+                        Vector2 aimingLineEnd2 = info2.centroid;
+                        float lineAngle2 = Mathf.Atan2(aimingLineEnd1.y - aimingLineEnd2.y, aimingLineEnd1.x - aimingLineEnd2.x) * Mathf.Rad2Deg;
+                        float lineDistance2 = Vector2.Distance(aimingLineEnd1, aimingLineEnd2);
 
-                        this.SetupAimingLine(this.aimingLine2, aimingLineEnd1, aimingLineMid2, lineAngle2, lineDistance2);
+                        this.SetupAimingLine(this.aimingLine2, aimingLineEnd1, aimingLineEnd2, lineAngle2, lineDistance2);
                     }
                 }
             }
         }
 
-        private void SetupAimingLine(AimingLine aimingLine, Vector2 start, Vector2 center, float angle, float distance)
+        private void SetupAimingLine(AimingLine aimingLine, Vector2 start, Vector2 end, float angle, float distance)
         {
-            aimingLine.transform.position = Vector2.Lerp(start, center, .5f);
+            aimingLine.transform.position = Vector2.Lerp(start, end, .5f);
             aimingLine.transform.rotation = Quaternion.Euler(0, 0, angle);
             // The Y and Z scale always come from aimingLine1, so both lines share that thickness.
             Vector3 newScale = this.aimingLine1.transform.localScale;

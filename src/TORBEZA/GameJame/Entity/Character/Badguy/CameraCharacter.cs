@@ -54,16 +54,16 @@ namespace TORBEZA.GameJame.Entity.Character.Badguy
             GetComponent<VisionCaster>().enabled = false;
             GetComponent<Collider2D>().enabled = false;
 
-            GameObject caltropChild = (GameObject)Object.Instantiate(this.BreakPrefab);
-            caltropChild.transform.position = this.transform.position;
+            GameObject breakEffect = (GameObject)Object.Instantiate(this.BreakPrefab);
+            breakEffect.transform.position = this.transform.position;
 
             Vector2 differenceInLocation = new Vector2(receivedShuriken.transform.position.x - this.transform.position.x,
                                                        receivedShuriken.transform.position.y - this.transform.position.y);
             // Atan2 gives the direction from the camera toward the shuriken; adding a quarter turn
             // lines up the break effect's up axis with it. A shuriken straight to the right (dx 1,
             // dy 0) gives 0 + PI/2, so 90 degrees.
-            float angle = Mathf.Atan2(differenceInLocation.y, differenceInLocation.x) + (float)(Mathf.PI / 2.0);
-            caltropChild.transform.rotation = Quaternion.Euler(0, 0, angle * Mathf.Rad2Deg);
+            float angle = Mathf.Atan2(differenceInLocation.y, differenceInLocation.x) + Mathf.PI / 2;
+            breakEffect.transform.rotation = Quaternion.Euler(0, 0, angle * Mathf.Rad2Deg);
             this.GetComponent<SpriteRenderer>().sprite = this.BreakSprite;
 
             StopCoroutine("Rotate");

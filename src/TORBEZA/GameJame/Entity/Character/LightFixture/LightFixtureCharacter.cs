@@ -64,15 +64,15 @@ namespace TORBEZA.GameJame.Entity.Character.LightFixture
                 }
             }
 
-            GameObject caltropChild = (GameObject)Object.Instantiate(this.BreakPrefab);
-            caltropChild.transform.position = this.transform.position;
+            GameObject breakEffect = (GameObject)Object.Instantiate(this.BreakPrefab);
+            breakEffect.transform.position = this.transform.position;
 
             Vector2 differenceInLocation = new Vector2(receivedShuriken.transform.position.x - this.transform.position.x,
                                                        receivedShuriken.transform.position.y - this.transform.position.y);
             // This turns the break effect toward the shuriken, the same way as in CameraCharacter:
             // the direction to the shuriken plus a quarter turn.
-            float angle = Mathf.Atan2(differenceInLocation.y, differenceInLocation.x) + (float)(Mathf.PI / 2.0);
-            caltropChild.transform.rotation = Quaternion.Euler(0, 0, angle * Mathf.Rad2Deg);
+            float angle = Mathf.Atan2(differenceInLocation.y, differenceInLocation.x) + Mathf.PI / 2;
+            breakEffect.transform.rotation = Quaternion.Euler(0, 0, angle * Mathf.Rad2Deg);
 
             deathSound.Play();
         }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.Runtime.CompilerServices;
 using TORBEZA.BBTC.CameraControl;
 using TORBEZA.GameJame.Entity.Character.Player;
 using TORBEZA.GameJame.HUD;
@@ -38,7 +37,7 @@ namespace TORBEZA.GameJame.Entity.User
 			{
 				throw new ArgumentException("No Main Camera specified");
 			}
-			this.clickCollider = base.GetComponent<BoxCollider2D>();
+			this.clickCollider = this.GetComponent<BoxCollider2D>();
 			this.playerCollider = this.player.GetComponent<Collider2D>();
 			this.shurikenShooterCollider = this.player.GetComponentInChildren<PlayerShurikenShooter>().GetComponent<SphereCollider>();
 			// Widens the click area to 50 by 50 units so clicks anywhere in view are caught.
@@ -49,31 +48,31 @@ namespace TORBEZA.GameJame.Entity.User
 				new Keyframe(1f, 1f)
 			});
 			// Removes any PlayMakerGUI object found in the scene.
-			GameObject gameObject = GameObject.Find("PlayMakerGUI");
-			if (gameObject != null)
+			GameObject playMakerGUI = GameObject.Find("PlayMakerGUI");
+			if (playMakerGUI != null)
 			{
-				UnityEngine.Object.Destroy(gameObject);
+				UnityEngine.Object.Destroy(playMakerGUI);
 			}
             // show lv intro
             if (User.showIntro)
             {
-                base.StartCoroutine(ShowLevel());
+                this.StartCoroutine(ShowLevel());
             }
 		}
 
 		private void Update()
 		{
-			Vector3 vector = this.mainCamera.ScreenToWorldPoint(Input.mousePosition);
+			Vector3 clickPoint = this.mainCamera.ScreenToWorldPoint(Input.mousePosition);
 			if (Input.GetMouseButtonDown(0))
 			{
 				// Distance in the shooter's plane only: the click keeps x and y but takes the
 				// shooter's z.
-				float magnitude = (this.shurikenShooterCollider.transform.position - new Vector3(vector.x, vector.y, this.shurikenShooterCollider.transform.position.z)).magnitude;
+				float shooterDistance = (this.shurikenShooterCollider.transform.position - new Vector3(clickPoint.x, clickPoint.y, this.shurikenShooterCollider.transform.position.z)).magnitude;
 				// A click moves the player only inside the click area, off the player, and outside
 				// the shooter radius, so those clicks are left for their own handlers.
-				if (this.clickCollider.OverlapPoint(vector) && !this.playerCollider.OverlapPoint(vector) && magnitude > this.shurikenShooterCollider.radius)
+				if (this.clickCollider.OverlapPoint(clickPoint) && !this.playerCollider.OverlapPoint(clickPoint) && shooterDistance > this.shurikenShooterCollider.radius)
 				{
-					this.player.Move(vector);
+					this.player.Move(clickPoint);
 				}
 			}
 		}
@@ -83,23 +82,23 @@ namespace TORBEZA.GameJame.Entity.User
 			CameraPositioner positioner = Camera.main.GetComponent<CameraPositioner>();
 			CameraTarget key = GameObject.Find("Key").GetComponent<CameraTarget>();
 			CameraTarget exit = GameObject.Find("Exit").GetComponent<CameraTarget>();
-			float m1 = (this.player.transform.position - key.transform.position).magnitude;
-			float m2 = (this.player.transform.position - exit.transform.position).magnitude;
+			float keyDistance = (this.player.transform.position - key.transform.position).magnitude;
+			float exitDistance = (this.player.transform.position - exit.transform.position).magnitude;
 			// Both key and exit within 11 units of the player: no intro is shown.
-			if (m1 < 11 && m2 < 11)
+			if (keyDistance < 11 && exitDistance < 11)
 				yield break;
 			Collider2D col = this.GetComponent<Collider2D>();
 			// Turning off the click collider stops clicks from moving the player during the intro.
 			col.enabled = false;
-			GameObject gameObject = GameObject.Find("HUD");
-			HUD.HUD hud = gameObject.GetComponent<HUD.HUD>();
+			GameObject hudObject = GameObject.Find("HUD");
+			HUD.HUD hud = hudObject.GetComponent<HUD.HUD>();
 			hud.HideInGameComponents();
 			positioner.CurrentTarget = key;
 			yield return new WaitForSeconds(3f);
-			Vector2 magnitude = key.transform.position - exit.transform.position;
+			Vector2 offset = key.transform.position - exit.transform.position;
 			// 10.67 by 8 reads as half the view; a pan is needed only when the exit is farther
 			// than that from the key, otherwise the positioner follows on its own.
-			if (Mathf.Abs(magnitude.x) > 10.66666651f || Mathf.Abs(magnitude.y) > 8f)
+			if (Mathf.Abs(offset.x) > 10.66666651f || Mathf.Abs(offset.y) > 8f)
 			{
 				float deltaTime = 0f;
 				float currentLerpTime = 0f;
@@ -128,18 +127,18 @@ namespace TORBEZA.GameJame.Entity.User
             
             zoomer.enabled = true;
 
-            Vector2 playerMagnitude = Camera.main.transform.position - this.player.transform.position;
-            if (Mathf.Abs(magnitude.x) > 10.66666651f || Mathf.Abs(magnitude.y) > 8f)
+            Vector2 playerOffset = Camera.main.transform.position - this.player.transform.position;
+            if (Mathf.Abs(offset.x) > 10.66666651f || Mathf.Abs(offset.y) > 8f)
             {
-                if (Mathf.Abs(playerMagnitude.x) > 10.66666651f || Mathf.Abs(playerMagnitude.y) > 8f)
+                if (Mathf.Abs(playerOffset.x) > 10.66666651f || Mathf.Abs(playerOffset.y) > 8f)
                 {
                     // Waits on the exit only when the pan went there and the player is out of view
                     // from it.
                     yield return new WaitForSeconds(3f);
                 }
             }
-			magnitude = playerMagnitude;
-			if (Mathf.Abs(magnitude.x) > 10.66666651f || Mathf.Abs(magnitude.y) > 8f)
+			offset = playerOffset;
+			if (Mathf.Abs(offset.x) > 10.66666651f || Mathf.Abs(offset.y) > 8f)
 			{
 				float deltaTime = 0f;
 				float currentLerpTime = 0f;
@@ -166,11 +165,11 @@ namespace TORBEZA.GameJame.Entity.User
 			hud.ShowInGameComponents();
 		}
 
-		private void ShowLevelLerp(float time, Vector2 left, Vector2 right)
+		private void ShowLevelLerp(float time, Vector2 start, Vector2 end)
 		{
-			Vector2 vector = Vector2.Lerp(left, right, time);
-			vector = Camera.main.GetComponent<CameraPositioner>().BoundCamera(vector);
-			Camera.main.transform.position = new Vector3(vector.x, vector.y, Camera.main.transform.position.z);
+			Vector2 position = Vector2.Lerp(start, end, time);
+			position = Camera.main.GetComponent<CameraPositioner>().BoundCamera(position);
+			Camera.main.transform.position = new Vector3(position.x, position.y, Camera.main.transform.position.z);
 		}
 	}
 }

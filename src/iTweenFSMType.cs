@@ -1,4 +1,4 @@
-/** @file iTweenFSMTypes.cs
+/** @file iTweenFSMType.cs
  *  @brief defines the enum for each fsm in our fsms.
  */
 using UnityEngine;

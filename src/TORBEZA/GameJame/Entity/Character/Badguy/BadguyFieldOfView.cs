@@ -91,15 +91,15 @@ namespace TORBEZA.GameJame.Entity.Character.Badguy
 			float radius = GetComponent<CircleCollider2D>().radius;
 			Vector3 leftFOV = Quaternion.Euler(0, 0, Angle - fieldOfView / 2) * Vector3.up;
 			Vector3 rightFOV = Quaternion.Euler(0, 0, Angle + fieldOfView / 2) * Vector3.up;
-			Vector3 hit_position = player.transform.position - transform.position;
+			Vector3 toPlayer = player.transform.position - transform.position;
 
 
 			Vector3 fwd = Quaternion.Euler(0, 0, Angle) * Vector3.up;
 			// Angle between the player direction and forward; with a 90 degree cone, anything
 			// under 45 counts.
-			float hit_angle = Vector3.Angle(hit_position, fwd);
+			float playerAngle = Vector3.Angle(toPlayer, fwd);
 
-			if (hit_angle < fieldOfView / 2)
+			if (playerAngle < fieldOfView / 2)
 			{
 				hit = Physics2D.Raycast(transform.position, player.transform.position - transform.position, radius, raycastLayerMask);
 

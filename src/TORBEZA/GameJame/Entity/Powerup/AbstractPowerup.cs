@@ -26,12 +26,12 @@ namespace TORBEZA.GameJame.Entity.Powerup
 
         private void OnTriggerEnter2D(Collider2D collider)
         {
-            PlayerCharacter p = collider.GetComponent<PlayerCharacter>();
-            if (p != null)
+            PlayerCharacter player = collider.GetComponent<PlayerCharacter>();
+            if (player != null)
             {
                 this.collectAudioSource.Play();
-                p.Collect(this);
-                this.OnCollected(p);
+                player.Collect(this);
+                this.OnCollected(player);
                 // Only the collider and renderer are turned off, so the object stays alive while
                 // the collect sound plays.
                 this.collider2D.enabled = false;

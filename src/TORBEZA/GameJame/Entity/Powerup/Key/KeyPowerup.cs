@@ -32,7 +32,7 @@ namespace TORBEZA.GameJame.Entity.Powerup.Key
 
             // The responder is checked at Start so a bad link fails when the level loads rather
             // than on pickup.
-            IKeyResponder responder = (IKeyResponder)this.keyResponder.gameObject.GetComponent(typeof(IKeyResponder));
+            IKeyResponder responder = (IKeyResponder)this.keyResponder.GetComponent(typeof(IKeyResponder));
             
             if (responder == null)
             {
@@ -71,7 +71,7 @@ namespace TORBEZA.GameJame.Entity.Powerup.Key
         protected override void OnCollected(AbstractCharacter collector)
         {
             iTween.Stop(this.gameObject);
-            IKeyResponder responder = (IKeyResponder)this.keyResponder.gameObject.GetComponent(typeof(IKeyResponder));
+            IKeyResponder responder = (IKeyResponder)this.keyResponder.GetComponent(typeof(IKeyResponder));
             responder.Unlock();
         }
     }
